@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackFilter : MonoBehaviour {
+	
+	void HitRoutine()
+	{
+	
+	}
+}

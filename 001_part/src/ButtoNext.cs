@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ButtoNext : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ButtonPrev : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

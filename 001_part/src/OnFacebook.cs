@@ -1,0 +1,18 @@
+/*
+ * On tap it posts to Facebook with the share message, the share URL and the last downloaded stage
+ * image. The stage number is capped at G.MAXSTAGE and substituted for %stage.
+ */
+using UnityEngine;
+using SylaRiaFramework;
+
+public class OnFacebook : MonoBehaviour {
+	private void HitRoutine(){
+
+		int pstage = G.stage;
+		if(pstage > G.MAXSTAGE) pstage = G.MAXSTAGE;
+
+		App.isPostBoost = true;
+		Intent.OnPostToFacebook(Server.GetBind("sharePurchaseMes").Replace("%stage",""+pstage),Server.GetBind("shareURL"),Application.persistentDataPath + "/common" + G.screenshotID +".png");
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StageCompleteClose : MonoBehaviour {
+
+	void HitRoutine()
+	{
+		Application.LoadLevel("Title");
+	}
+}
