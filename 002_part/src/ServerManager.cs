@@ -73,6 +73,10 @@ public class ServerManager : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 
 	}
+
+	void Start () {
+		StartCoroutine( Init() );
+	}
 	/// <summary>
 	/// サーバーから設定ファイルを取得
 	/// </summary>
