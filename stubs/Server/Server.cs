@@ -1,6 +1,7 @@
 // Stand-in for the game's AMS server and its asset server: one HTTP program on this machine.
 // Routes by path whatever the host: time, the conf download, the coins of each uid both ways,
-// and /Image/commonN.png from the Image folder. Usage: Server PORT [COINS]
+// and /Image/commonN.png from the Image folder. Usage: Server PORT [COINS [FOLDER]]; FOLDER holds
+// conf.txt and Image/ (default: the program's own folder).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -14,17 +15,18 @@ public class AmsServer {
 	public bool FailSync;	//true: the coin routes answer an error
 
 	private readonly HttpListener listener = new HttpListener();
-	private readonly Dictionary<string, int> coins = new Dictionary<string, int>();
+	public readonly Dictionary<string, int> coins = new Dictionary<string, int>();
 	private readonly int startCoins;
-	private readonly string dir = AppDomain.CurrentDomain.BaseDirectory;
+	private readonly string dir;
 
-	public AmsServer(int port, int startCoins){
+	public AmsServer(int port, int startCoins, string dir = null){
 		this.startCoins = startCoins;
+		this.dir = dir ?? AppDomain.CurrentDomain.BaseDirectory;
 		listener.Prefixes.Add("http://*:" + port + "/");
 	}
 
 	public static void Main(string[] args){
-		AmsServer server = new AmsServer(int.Parse(args[0]), args.Length > 1 ? int.Parse(args[1]) : 20);
+		AmsServer server = new AmsServer(int.Parse(args[0]), args.Length > 1 ? int.Parse(args[1]) : 20, args.Length > 2 ? args[2] : null);
 		server.Start();
 		Console.WriteLine("AMS stand-in on port " + args[0]);
 		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

@@ -221,16 +221,18 @@ namespace UnityEngine {
 		}
 
 		// Points fields (and arrays) that refer into the original tree at the copy's counterparts.
+		// Each copy owns its arrays, as each Unity copy does.
 		static void Fix(object c, Dictionary<object, object> map) {
 			object n;
 			for (var t = c.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(All)) {
 					var v = f.GetValue(c);
-					var a = v as Object[];
+					var a = v as Array;
 					if (v != null && map.TryGetValue(v, out n)) f.SetValue(c, n);
-					else if (a != null && a.Any(x => (object)x != null && map.ContainsKey(x))) {
-						a = (Object[])a.Clone();
-						for (int i = 0; i < a.Length; i++) if ((object)a[i] != null && map.TryGetValue(a[i], out n)) a[i] = (Object)n;
+					else if (a != null) {
+						a = (Array)a.Clone();
+						var o = a as Object[];
+						for (int i = 0; o != null && i < o.Length; i++) if ((object)o[i] != null && map.TryGetValue(o[i], out n)) o[i] = (Object)n;
 						f.SetValue(c, a);
 					}
 				}
