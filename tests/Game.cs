@@ -25,6 +25,8 @@ public class Game : IDisposable {
 		Server.Start();
 	}
 
+	public string Proxy { get { return "http://127.0.0.1:" + port + "/"; } }
+
 	public string Prefs { get { return File.ReadAllText(Path.Combine(Data, "PlayerPrefs.txt")); } }
 
 	// Each line is a console command, or "!stop" (stop the server) or "!coins N" (the player's
@@ -35,7 +37,7 @@ public class Game : IDisposable {
 		info.RedirectStandardInput = info.RedirectStandardOutput = true;
 		info.StandardOutputEncoding = Encoding.UTF8;
 		info.EnvironmentVariables["PERSISTENT_DATA_PATH"] = Data;
-		info.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + port + "/";
+		info.EnvironmentVariables["http_proxy"] = Proxy;
 		info.EnvironmentVariables["LANG"] = "C.UTF-8";
 		StringBuilder output = new StringBuilder();
 		using(Process p = Process.Start(info)){

@@ -4,11 +4,11 @@ using Xunit;
 // Stage select, loading, play, clear, game over and the ending.
 public class PlayTests {
 
-	static readonly string[] Stage1 = {"slide line_4 150 0", "tap line_5", "tap ButtonItem", "tap line_6", "wait 3", "slide line_8 0 -150", "tap line_9", "tap line_9", "tap line_9"};
-	static readonly string[] Stage2 = {"tap AnsCloseEx", "tap line_2", "tap line_2", "tap line_3", "slide line_4 400 0", "tap line_5", "tap ButtonItem", "tap line_6", "slide line_7 150 0",
+	public static readonly string[] Stage1 = {"slide line_4 150 0", "tap line_5", "tap ButtonItem", "tap line_6", "wait 3", "slide line_8 0 -150", "tap line_9", "tap line_9", "tap line_9"};
+	public static readonly string[] Stage2 = {"tap AnsCloseEx", "tap line_2", "tap line_2", "tap line_3", "slide line_4 400 0", "tap line_5", "tap ButtonItem", "tap line_6", "slide line_7 150 0",
 		"tilt 0.6 0 0", "tilt -0.6 0 0", "tilt 0 0 0", "look", "slide line_10 0 -150", "tap ButtonItem2", "tap line_12", "tap line_12"};
 
-	static string[] Join(params object[] parts){
+	public static string[] Join(params object[] parts){
 		System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string>();
 		foreach(object p in parts){
 			if(p is string) l.Add((string)p);
@@ -17,7 +17,7 @@ public class PlayTests {
 		return l.ToArray();
 	}
 
-	static Game Saved(int stage, string conf = ""){
+	public static Game Saved(int stage, string conf = ""){
 		Game g = new Game(conf: conf);
 		File.WriteAllText(Path.Combine(g.Data, "PlayerPrefs.txt"), "stage=" + stage + "\n");
 		File.WriteAllText(Path.Combine(g.Data, "conf.txt"), "clearstage=-1\n");
