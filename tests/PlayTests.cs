@@ -40,6 +40,7 @@ public class PlayTests {
 			Assert.Contains("stage=1", g.Prefs);
 			Assert.True(File.Exists(Path.Combine(g.Data, "common900.png")));
 			Assert.Contains("line_2 common900", Game.After(o, "look", 3));
+			Assert.Contains("ad: interstitial", Game.After(o, "tap line_3"));
 			Assert.Matches(@"line_8 common523 \(240,", Game.After(o, "look", 3));
 			Assert.Matches(@"line_11 common528 \S+\n", Game.After(o, "look", 3));
 			Assert.Contains("line_12 common530", Game.After(o, "look", 3));
