@@ -36,6 +36,45 @@ public class RuleTests : IDisposable {
 		}
 	}
 
+	class Maker : MonoBehaviour {
+		public int made;
+		void MakeObject(){ made++; }
+	}
+
+	[Fact]
+	public void OpeningMovieShowsThreeFramesInTheLanguageThenStartsPlay(){
+		Maker maker = null;
+		Engine.Scene("opening", delegate(){
+			maker = new GameObject("Main Camera").AddComponent<Maker>();
+			maker.gameObject.AddComponent<Camera>().transform.position = new Vector3(240, -400, -10);
+			GameObject o = new GameObject("OpeningMovie");
+			Sprite[] frames = new Sprite[6];
+			for(int i = 0; i < 6; i++){
+				frames[i] = Sprite.Create(new Texture2D(480, 800), new Rect(0, 0, 480, 800), Vector2.up);
+				frames[i].name = "frame" + i;
+			}
+			o.AddComponent<SpriteRenderer>().sprite = frames[0];
+			o.AddComponent<BoxCollider2D>();
+			o.AddComponent<OpeningMovie>().sprites = frames;
+		});
+		G.isJapanese = false;
+		G.isGameStart = false;
+		Engine.Boot("opening");
+		Engine.Frame();
+		Engine.Command("look");
+		GameObject.Find("OpeningMovie").SendMessage("HitRoutine");
+		GameObject.Find("OpeningMovie").SendMessage("HitRoutine");
+		Engine.Command("look");
+		GameObject.Find("OpeningMovie").SendMessage("HitRoutine");
+		Engine.Frame();
+		Assert.Contains("OpeningMovie frame3", log.ToString());
+		Assert.Contains("OpeningMovie frame5", log.ToString());
+		Assert.Equal(1, maker.made);
+		Assert.True(G.isGameStart);
+		Assert.Null(GameObject.Find("OpeningMovie"));
+		G.isJapanese = true;
+	}
+
 	[Fact]
 	public void TiltReachesEachNamedAxisOrAnyOneWithFlag2(){
 		G.gx = 0.6f; G.gy = -0.2f; G.gz = -1;
