@@ -1,7 +1,7 @@
 // Stand-in for the game's AMS server and its asset server: one HTTP program on this machine.
 // Routes by path whatever the host: time, the conf download, the coins of each uid both ways,
-// and /Image/commonN.png from the Image folder. Usage: Server PORT [COINS [FOLDER]]; FOLDER holds
-// conf.txt and Image/ (default: the program's own folder).
+// and /Image/commonN.png from the Image folder. Usage: Server PORT [COINS]; conf.txt
+// and Image/ lie in the program's folder (tests may name another).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -26,7 +26,7 @@ public class AmsServer {
 	}
 
 	public static void Main(string[] args){
-		AmsServer server = new AmsServer(int.Parse(args[0]), args.Length > 1 ? int.Parse(args[1]) : 20, args.Length > 2 ? args[2] : null);
+		AmsServer server = new AmsServer(int.Parse(args[0]), args.Length > 1 ? int.Parse(args[1]) : 20);
 		server.Start();
 		Console.WriteLine("AMS stand-in on port " + args[0]);
 		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

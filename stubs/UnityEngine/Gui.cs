@@ -3,7 +3,6 @@ namespace UnityEngine {
 	public static class GUI {
 		public static GUISkin skin;
 		public static void Label(Rect r, string text) { Engine.Gui("label", r, text); }
-		public static void Label(Rect r, string text, GUIStyle style) { Engine.Gui("label", r, text); }
 		public static void Box(Rect r, string text) { Engine.Gui("box", r, text); }
 		// True in the frame the mouse goes down inside r (GUI y goes down from the top).
 		public static bool Button(Rect r, string text) {

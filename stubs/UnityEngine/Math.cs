@@ -12,12 +12,9 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float k) { return new Vector3(a.x * k, a.y * k, a.z * k); }
-		public static Vector3 operator *(float k, Vector3 a) { return a * k; }
 	}
 
 	public struct Color {
@@ -44,6 +41,5 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random r = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : r.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)r.NextDouble() * (max - min); }
 	}
 }
