@@ -74,7 +74,7 @@ public class PlayTests {
 	[Fact]
 	public void SelectPagesTwentyIconsAndOpensOnlyUnlockedStages(){
 		using(Game g = Saved(3)){
-			string o = g.Run("tap ButtonLoadGame", "look", "tap 5", "tap bt_next", "tap bt_next", "look", "tap bt_prev", "tap 23", "tap bt_prev", "tap 3");
+			string o = g.Run("tap ButtonLoadGame", "look", "tap 5", "tap bt_next", "tap bt_next", "look", "tap bt_prev", "tap 23", "tap bt_prev", "tap 3", "wait 1", "look");
 			string page1 = Game.After(o, "look");
 			Assert.Matches(@"\n19 icon19 ", page1);
 			Assert.DoesNotMatch(@"\n20 icon20 ", page1);
@@ -87,6 +87,8 @@ public class PlayTests {
 			Assert.DoesNotMatch(@"\n39 icon39 ", page3);
 			Assert.DoesNotContain("load", Game.After(o, "tap 23"));
 			Assert.Contains("------G.stage:4", Game.After(o, "tap 3"));
+			// Stage 4's item row has no story field, and its line_4 no touch type.
+			Assert.Contains("line_4 common533 (192,-144,-1)", Game.After(o, "look", 2));
 		}
 		using(Game g = new Game()){
 			Assert.Contains("load Title", Game.After(g.Run("tap ButtonLoadGame", "key escape"), "key escape"));

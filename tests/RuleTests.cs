@@ -152,13 +152,18 @@ public class RuleTests : IDisposable {
 		Assert.False(SylaRiaFramework.App.isPostBoost);
 	}
 
+	// Boots the example in this process against the game's server stand-in.
+	static void Boot(Game g){
+		WebRequest.DefaultWebProxy = new WebProxy(g.Proxy);
+		Program.Register();
+		Engine.Boot("boot");
+		Engine.Command("wait 1");
+	}
+
 	[Fact]
 	public void ReviewRewardOpensThePageAddsTheCoinsAndCountsIt(){
 		using(Game g = new Game()){
-			WebRequest.DefaultWebProxy = new WebProxy(g.Proxy);
-			Program.Register();
-			Engine.Boot("boot");
-			Engine.Command("wait 1");
+			Boot(g);
 			ServerManager.ins.StartCoroutine(ServerManager.ins.RenewPopupReviewChip());
 			Engine.Command("wait 1");
 			Engine.Command("look");
@@ -166,6 +171,17 @@ public class RuleTests : IDisposable {
 			Assert.Contains("5 コイン 獲得しました!", log.ToString());
 			Assert.Equal("1", PlayerPrefs.GetString("reviewPopupCnt"));
 			Assert.Equal(25, g.Server.coins[SystemInfo.deviceUniqueIdentifier]);
+		}
+	}
+
+	[Fact]
+	public void ASyncAnsweredWithTextKeepsTheCoins(){
+		using(Game g = new Game()){
+			Boot(g);
+			g.Server.SyncText = "maintenance";
+			ServerManager.ins.StartCoroutine(ServerManager.ins.ServerToLocal());
+			Engine.Command("wait 1");
+			Assert.Equal(20, SylaRiaFramework.User.chip);
 		}
 	}
 }

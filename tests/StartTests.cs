@@ -17,13 +17,15 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void WithoutTheServerTheGameStaysOnBootAndTheIndicatorGoesAfterFiveSeconds(){
+	public void WithoutTheServerTheGameSaysSoAndQuitsAndTheIndicatorGoesAfterFiveSeconds(){
 		using(Game g = new Game()){
 			g.Server.Stop();
-			string o = g.Run("look", "wait 5", "look");
+			string o = g.Run("look", "wait 5", "look", "tap OK");
 			Assert.DoesNotContain("load Title", o);
 			Assert.Contains("Indicator(Clone)", Game.After(o, "look"));
+			Assert.Contains("[box] 接続エラー", Game.After(o, "look"));
 			Assert.DoesNotContain("Indicator(Clone)", Game.After(o, "look", 1));
+			Assert.Contains("quit", Game.After(o, "tap OK"));
 		}
 	}
 
@@ -39,6 +41,8 @@ public class StartTests {
 			icons = Game.After(g.Run("tap ButtonLoadGame", "look"), "look");
 			Assert.Matches(@"\n2 icon02 \S+\n", icons);
 			Assert.Matches(@"\n3 icon03 \S+ dim", icons);
+			File.WriteAllText(Path.Combine(g.Data, "conf.txt"), "admode=0\n");
+			Assert.Matches(@"\n7 icon07 \S+\n", Game.After(g.Run("tap ButtonLoadGame", "look"), "look"));
 		}
 	}
 

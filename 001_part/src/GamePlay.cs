@@ -108,7 +108,7 @@ public class GamePlay : MonoBehaviour {
 		
 		if(itemboxString.Length>=6)
 		{
-			if(System.Text.RegularExpressions.Regex.IsMatch(itemboxString[6], @"\d"))
+			if(itemboxString.Length>6 && System.Text.RegularExpressions.Regex.IsMatch(itemboxString[6], @"\d"))
 			{
 				storyExist = true;
 				
@@ -224,7 +224,7 @@ public class GamePlay : MonoBehaviour {
 				adCount2++;
 				
 				int tmpCnt = 5;
-				int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_at_clear"), out tmpCnt);
+				if(!int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_at_clear"), out tmpCnt)) tmpCnt = 5;
 				if(adCount2 >= tmpCnt)
 				{				
 					AD_AdMob.ins.InterstitialShow(false);
@@ -245,7 +245,7 @@ public class GamePlay : MonoBehaviour {
 					adCount2++;
 					
 					int tmpCnt = 5;
-					int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_at_continue"), out tmpCnt);
+					if(!int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_at_continue"), out tmpCnt)) tmpCnt = 5;
 					
 					if(adCount2 >= tmpCnt)
 					{

@@ -450,7 +450,7 @@ public class GeneralObject : MonoBehaviour {
 		}
 		
 		//hasempty check
-		if(s.Length>6)
+		if(s.Length>6 && s[5] != string.Empty)
 		{
 			int tmp = int.Parse (s[5]);
 			if(tmp > 1000)
@@ -625,7 +625,7 @@ public class GeneralObject : MonoBehaviour {
 			else if(itemget == 102)
 			{
 				int tmpCnt = 5;
-				int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_in_playing"), out tmpCnt);
+				if(!int.TryParse(SylaRiaFramework.Server.GetBind("interstitial_cnt_in_playing"), out tmpCnt)) tmpCnt = 5;
 
 				Debug.Log ( "interstitial cnt:"+SylaRiaFramework.App.cntInterstitialInPlaying+"/"+tmpCnt);
 				if(tmpCnt <= SylaRiaFramework.App.cntInterstitialInPlaying)
@@ -660,7 +660,7 @@ public class GeneralObject : MonoBehaviour {
 		string[] s = new string[6];
 		for(int i=0;i<5;i++)
 		{
-			if(state.Length < 11+i)
+			if(state.Length <= 11+i)
 				break;
 			
 			s[i] = state[11+i];
@@ -760,7 +760,7 @@ public class GeneralObject : MonoBehaviour {
 
 		yield return null;
 		
-		gameObject.AddComponent("BoxCollider2D");	//add Collider2D
+		if(!GetComponent<BoxCollider2D>()) gameObject.AddComponent("BoxCollider2D");	//add Collider2D
 		
 		//resize collider2d size
 		Vector2 tmpV = GetComponent<BoxCollider2D>().size;

@@ -36,7 +36,7 @@ public class Initialize : MonoBehaviour {
 		Debug.Log ( AdPrefab.Length );
 		
 		//Load clear stage		
-		int.TryParse (  SylaRiaFramework.Server.GetBind("clearstage"), out clearStage);
+		if(!int.TryParse (  SylaRiaFramework.Server.GetBind("clearstage"), out clearStage)) clearStage = -1;
 		Debug.Log ( "**********************" );
 		Debug.Log ( clearStage );
 		if(clearStage > -1)

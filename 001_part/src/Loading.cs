@@ -203,7 +203,8 @@ public class Loading : MonoBehaviour {
 					
 					www.LoadImageIntoTexture(textureFormat);
 					
-					G.sprites.Add(id,Sprite.Create(www.texture,new Rect(0,0,www.texture.width,www.texture.height),Vector2.up));
+					Texture2D texture = www.texture;
+					G.sprites.Add(id,Sprite.Create(texture,new Rect(0,0,texture.width,texture.height),Vector2.up));
 					
 					G.screenshotID = id;
 				}

@@ -31,9 +31,8 @@ public class Title : MonoBehaviour {
 		//広告 戻る押下後、一定回数押され、Titleが表示された場合に表示
 		adCount ++;
 		int wadCount = 2;
-		// If the bind does not parse, TryParse leaves wadCount at 0, so the ad shows on every
-		// visit.
-		int.TryParse(Server.GetBind("interstitial_cnt_at_back_title"),out wadCount);
+		// A bind that does not parse keeps the default of 2.
+		if(!int.TryParse(Server.GetBind("interstitial_cnt_at_back_title"),out wadCount)) wadCount = 2;
 		// adCount is static and so counts across scene loads. Resetting it to 0 here means, with
 		// the default of 2, the ad shows on every second visit.
 		if(adCount >= wadCount){ 
@@ -48,7 +47,7 @@ public class Title : MonoBehaviour {
 		if(Input.GetKey(KeyCode.Escape)){
 			
 			Debug.Log("---- 終了 ----");
-			AD_AdMob.ins.InterstitialShow(true);
+			if(AD_AdMob.ins != null) AD_AdMob.ins.InterstitialShow(true);
 		}
 		// Skips tap handling for one frame after the flag is raised.
 		if(G.isDestroyTitle){

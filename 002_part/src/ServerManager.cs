@@ -103,6 +103,10 @@ public class ServerManager : MonoBehaviour {
 				
 				Application.LoadLevel("Title");
 
+			}else{
+				DialogManager.Instance.ShowSubmitDialog( "接続エラー", serverErrorMes, delegate(bool b){
+					Application.Quit();
+				});
 			}
 			
 		}
@@ -223,7 +227,7 @@ public class ServerManager : MonoBehaviour {
 			
 			int oldchip = SylaRiaFramework.User.chip;
 			Debug.Log("---before:" + oldchip);
-			int.TryParse( www.text, out SylaRiaFramework.User.chip );
+			if( !int.TryParse( www.text, out SylaRiaFramework.User.chip ) ) SylaRiaFramework.User.chip = oldchip;
 			int newchip = SylaRiaFramework.User.chip;
 			Debug.Log("---after:" + newchip);
 			if( newchip > oldchip && isShowRenewInfo ){

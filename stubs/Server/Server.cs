@@ -13,6 +13,7 @@ using System.Web;
 public class AmsServer {
 
 	public bool FailSync;	//true: the coin routes answer an error
+	public string SyncText;	//not null: server_to_local answers this text instead of the coins
 
 	private readonly HttpListener listener = new HttpListener();
 	public readonly Dictionary<string, int> coins = new Dictionary<string, int>();
@@ -69,6 +70,7 @@ public class AmsServer {
 			return File.ReadAllBytes(Path.Combine(dir, "conf.txt"));
 		case "server_to_local":
 			if(FailSync) return Error(res);
+			if(SyncText != null) return Text(SyncText);
 			lock(coins) return Text(Coins(form["uid"]) + "");
 		case "local_to_server":
 			if(FailSync) return Error(res);
