@@ -13,8 +13,8 @@ public class ContinueRandom : MonoBehaviour {
 		}
 
 		SoundManager.Instance.StopSE();
-		int[] bgm = {34,38,22,36};
-		SoundManager.Instance.PlaySE( bgm[r] );
+		int[] se = {34,38,22,36};
+		SoundManager.Instance.PlaySE( se[r] );
 		GetComponent<SpriteRenderer>().sprite = bg[r];
 	}
 

@@ -145,7 +145,7 @@ public class GamePlay : MonoBehaviour {
 	
 	public void MakeObject()
 	{
-		GameObject objects;
+		GameObject obj;
 		GeneralObject gObj;		
 		
 		//load line data.
@@ -156,10 +156,10 @@ public class GamePlay : MonoBehaviour {
 			if(!System.Text.RegularExpressions.Regex.IsMatch(s[0], @"\d"))
 				continue;
 			
-			objects = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-			objects.gameObject.name = "line_" + i;
+			obj = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+			obj.gameObject.name = "line_" + i;
 			
-			gObj = objects.GetComponent<GeneralObject>();
+			gObj = obj.GetComponent<GeneralObject>();
 			gObj.SetState(s, i);		
 		}
 	}

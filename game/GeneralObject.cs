@@ -670,18 +670,18 @@ public class GeneralObject : MonoBehaviour {
 		if(state[16] == string.Empty)
 			return;
 
-		GameObject s1 = GameObject.Find("line_" + int.Parse(state[16]));
+		GameObject other = GameObject.Find("line_" + int.Parse(state[16]));
 
 		string[] ss;
-		if(s1)
+		if(other)
 		{
 			ss = new string[6];
 			for(int i=0;i<5;i++)
 			{
 				ss[i] = state[17+i];
 			}
-			GeneralObject s2 = s1.GetComponent<GeneralObject>();
-			s2.SetStateMini(ss, int.Parse(state[16]));
+			GeneralObject otherObject = other.GetComponent<GeneralObject>();
+			otherObject.SetStateMini(ss, int.Parse(state[16]));
 		}
 
 		//reset myself
@@ -703,9 +703,9 @@ public class GeneralObject : MonoBehaviour {
 			if(state[i * 6+baseNumber] == string.Empty)
 				break;
 			
-			s1 = GameObject.Find("line_" + int.Parse(state[i * 6+baseNumber]));
+			other = GameObject.Find("line_" + int.Parse(state[i * 6+baseNumber]));
 			
-			if(s1)
+			if(other)
 			{
 				ss = new string[6];
 				for(int j=0;j<5;j++)
@@ -713,8 +713,8 @@ public class GeneralObject : MonoBehaviour {
 					ss[j] = state[i*6+baseNumber+1+j];
 				}
 									
-				GeneralObject s2 = s1.GetComponent<GeneralObject>();
-				s2.SetStateMini(ss, int.Parse(state[i * 6+baseNumber]));
+				GeneralObject otherObject = other.GetComponent<GeneralObject>();
+				otherObject.SetStateMini(ss, int.Parse(state[i * 6+baseNumber]));
 			}
 		}
 	}

@@ -30,13 +30,13 @@ public class Loading : MonoBehaviour {
 	private string storyText = string.Empty;
 	private int cntNewLine = 0;
 
-	private static Texture2D textureFormat = null;
+	private static Texture2D downloadTexture = null;
 
 	private void Start () {
 
 		// The texture is static, so it is created on the first Loading scene and reused for every
 		// later download.
-		if(textureFormat == null) textureFormat = new Texture2D(16, 16, TextureFormat.ATC_RGBA8, false);
+		if(downloadTexture == null) downloadTexture = new Texture2D(16, 16, TextureFormat.ATC_RGBA8, false);
 
 		timer = 0f;
 
@@ -154,7 +154,7 @@ public class Loading : MonoBehaviour {
 		
 		// The first two rows are headers.
 		int skipcnt = 2;	
-		    foreach (var textAssets in G.wwwText) {
+		    foreach (var line in G.wwwText) {
 
 			if (skipcnt > 0) {
 				skipcnt--;
@@ -163,11 +163,11 @@ public class Loading : MonoBehaviour {
 
 			int id = 0;
 
-			string[] textAsset = textAssets.Split (","[0]);
+			string[] columns = line.Split (","[0]);
 
 			// The first column may hold "a|b". The ID comes from a, or from b when a parses as 0,
 			// so "|57" gives 57. Rows with no nonzero ID are skipped.
-			string[] strID = textAsset[0].Split("|"[0]);
+			string[] strID = columns[0].Split("|"[0]);
 
 
 			int.TryParse(strID[0],out id);
@@ -201,7 +201,7 @@ public class Loading : MonoBehaviour {
 					// The saved file is the image the share buttons attach through G.screenshotID.
 					File.WriteAllBytes( Application.persistentDataPath + "/common" + id +".png",www.bytes );
 					
-					www.LoadImageIntoTexture(textureFormat);
+					www.LoadImageIntoTexture(downloadTexture);
 					
 					Texture2D texture = www.texture;
 					G.sprites.Add(id,Sprite.Create(texture,new Rect(0,0,texture.width,texture.height),Vector2.up));

@@ -19,20 +19,20 @@ public class ResultShare : MonoBehaviour
 		string dir = string.Empty;
 		int st = G.stage;
 		if(st > G.MAXSTAGE) st = G.MAXSTAGE;
-		string r = SylaRiaFramework.Server.GetBind("continueShare");
-		string l = SylaRiaFramework.Server.GetBind("clearShare");
-		string l2 = SylaRiaFramework.Server.GetBind("sharePurchaseMes");
-		string l3 = string.Empty;
+		string continueShare = SylaRiaFramework.Server.GetBind("continueShare");
+		string clearShare = SylaRiaFramework.Server.GetBind("clearShare");
+		string purchaseShare = SylaRiaFramework.Server.GetBind("sharePurchaseMes");
+		string message = string.Empty;
 
 		if(G.isContinue) {
-			l3 = r.Replace("%stage",st + string.Empty);
+			message = continueShare.Replace("%stage",st + string.Empty);
 		}else if(G.isResult) {
-			l3 = l.Replace("%stage",st + string.Empty);
+			message = clearShare.Replace("%stage",st + string.Empty);
 		}else{
-			l3 = l2.Replace("%stage",st + string.Empty);
+			message = purchaseShare.Replace("%stage",st + string.Empty);
 		}
 		
-		Intent.Share( l3, SylaRiaFramework.Server.GetBind("shareURL") ,Application.persistentDataPath + "/common" + G.screenshotID + ".png", SylaRiaFramework.Server.GetBind("shareURL"), "line://msg/image/" + Application.persistentDataPath + "/common" + G.screenshotID + ".png");
+		Intent.Share( message, SylaRiaFramework.Server.GetBind("shareURL") ,Application.persistentDataPath + "/common" + G.screenshotID + ".png", SylaRiaFramework.Server.GetBind("shareURL"), "line://msg/image/" + Application.persistentDataPath + "/common" + G.screenshotID + ".png");
 		StartCoroutine(DelayPointAdd());
 	}
 	

@@ -97,10 +97,10 @@ public class Select : MonoBehaviour {
 
 				// Icon i is unlocked when i <= clearStage. Loading increments G.stage, so icon 0
 				// starts stage 1.
-				int num = int.Parse(hit.collider.gameObject.name);
-				if(num > G.clearStage) return;
+				int icon = int.Parse(hit.collider.gameObject.name);
+				if(icon > G.clearStage) return;
 				
-				G.stage = num;
+				G.stage = icon;
 
 				App.cntGameOver = 0;
 				
@@ -133,13 +133,13 @@ public class Select : MonoBehaviour {
 			// The grid has five columns spaced 96 apart and rows 140 apart going down. For
 			// example, i=7 gives px 3 and py 2, so the icon sits at (192, -280).
 			obj = Instantiate(prefab,new Vector3(96*(px-1),-140*py,-0.1f),Quaternion.identity) as GameObject;
-			SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
+			SpriteRenderer sr = obj.GetComponent<SpriteRenderer>();
 			
-			sprite.sprite = sprites[i];
+			sr.sprite = sprites[i];
 			
 			// Locked icons are dimmed.
 			if(G.clearStage < i){
-				sprite.color = new Color(0.2f,0.2f,0.2f);
+				sr.color = new Color(0.2f,0.2f,0.2f);
 			}
 
 			obj.gameObject.name = ""+i;
