@@ -86,7 +86,7 @@ public class GamePlay : MonoBehaviour {
 		}
 		
 		
-		style.fontSize = (48) * Screen.width / 1080;
+		style.fontSize = 48 * Screen.width / 1080;
 		
 		style.normal = styleState;
 		

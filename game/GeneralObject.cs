@@ -573,8 +573,7 @@ public class GeneralObject : MonoBehaviour {
 	
 	private void ChangeState()
 	{
-		int tmpstate10 = 101;
-		if(int.Parse (state[10]) != tmpstate10)
+		if(int.Parse (state[10]) != 101)
 		{
 			SoundConfig ();
 		}
@@ -721,7 +720,6 @@ public class GeneralObject : MonoBehaviour {
 	
 	private IEnumerator ResetCollider(int mappingID)
 	{
-		string path = "";
 		mappingID--;
 		debugAnimeID = mappingID;
 		
@@ -746,8 +744,7 @@ public class GeneralObject : MonoBehaviour {
 			
 			if(isLocal)
 			{
-				path += "common"+tmp;
-				sr.sprite = Resources.Load<Sprite>(path);
+				sr.sprite = Resources.Load<Sprite>("common"+tmp);
 			}
 			else
 			{

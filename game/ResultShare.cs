@@ -16,7 +16,6 @@ public class ResultShare : MonoBehaviour
 
 	void HitRoutine ()
 	{
-		string dir = string.Empty;
 		int st = G.stage;
 		if(st > G.MAXSTAGE) st = G.MAXSTAGE;
 		string continueShare = SylaRiaFramework.Server.GetBind("continueShare");

@@ -5,13 +5,6 @@ using UnityEngine;
 
 public class SelectHintClose: MonoBehaviour {
 
-	
-	
-	public SelectHintClose () {
-		
-	}
-
-
 	private void HitRoutine(){
 
 		G.isBackPause = false;

@@ -116,7 +116,7 @@ public class ServerManager : MonoBehaviour {
 	private void LoadHint(){
 		TextAsset TA = Resources.Load<TextAsset> ("Data/hint");   
 		string[] strArr = TA.text.Split ("\n" [0]);
-		string[] strArr2 = new string[5];
+		string[] strArr2;
 		for (int i = 1; i < G.MAXSTAGE+1; i++) {
 			strArr2 = strArr [i].Split ("," [0]);
 			if (strArr2.Length > 5) {
@@ -326,8 +326,6 @@ public class ServerManager : MonoBehaviour {
 
 	public static string EncryptRJ256( string prm_key , string prm_iv , string prm_text_to_encrypt )
 	{
-		string Sk = prm_text_to_encrypt;
-		
 		RijndaelManaged RijndaelCipher = new RijndaelManaged();
 		
 		RijndaelCipher.Padding = PaddingMode.Zeros;
@@ -336,8 +334,8 @@ public class ServerManager : MonoBehaviour {
 		RijndaelCipher.KeySize = 256;
 		RijndaelCipher.BlockSize = 256;
 		byte[] encryptedText;
-		byte[] key = new byte[0];
-		byte[] IV = new byte[0];
+		byte[] key;
+		byte[] IV;
 
 		key = System.Text.Encoding.UTF8.GetBytes( prm_key );
 		IV = System.Text.Encoding.UTF8.GetBytes( prm_iv );
@@ -349,7 +347,7 @@ public class ServerManager : MonoBehaviour {
 		MemoryStream msEncrypt = new MemoryStream();
 		CryptoStream csEncrypt = new CryptoStream( msEncrypt , Encryptor , CryptoStreamMode.Write );
 		
-		byte[] toEncrypt = System.Text.Encoding.UTF8.GetBytes( Sk );
+		byte[] toEncrypt = System.Text.Encoding.UTF8.GetBytes( prm_text_to_encrypt );
 		
 		csEncrypt.Write( toEncrypt , 0 , toEncrypt.Length );
 		csEncrypt.FlushFinalBlock();
