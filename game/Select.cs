@@ -126,9 +126,10 @@ public class Select : MonoBehaviour {
 
 
 
-		// Page p covers indices (p-1)*20 to p*20-1, stopping at 50, so page 3 shows only 40 to 49.
+		// Page p covers indices (p-1)*20 to p*20-1, stopping at G.MAXSTAGE (50), so page 3 shows
+		// only 40 to 49.
 		for(int i=(page-1)*20;i<page*20;i++){
-			if(i == 50) break;
+			if(i == G.MAXSTAGE) break;
 
 			// The grid has five columns spaced 96 apart and rows 140 apart going down. For
 			// example, i=7 gives px 3 and py 2, so the icon sits at (192, -280).
